@@ -158,6 +158,7 @@ namespace JALVAVEL.Tapi
         {
             if (IsAvailable && _Tapi != null)
             {
+                _TapiObject.Line.Close();
             }
         }//
 

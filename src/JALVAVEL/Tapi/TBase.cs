@@ -181,10 +181,8 @@ namespace JALVAVEL.Tapi
 		/// </summary>
 		public override int GetHashCode()
 		{
-			// The hash comes from the wrapper itself while equality uses the wrapped object. Equal
-			// wrappers can therefore hash differently, so these should not be used as dictionary
-			// or hash set keys.
-			return base.GetHashCode ();
+			// The hash comes from the wrapped object, as equality does; 0 when unassigned.
+			return IsAssigned ? m_Object.GetHashCode() : 0;
 		}//
 
 		/// <summary>

@@ -265,8 +265,7 @@ namespace JALVAVEL.Tapi
 			// Only this exact string key is recognized. Any other key returns "".
 			switch(cil)
 			{	
-                // The second assignment overwrites the first, so this case returns CallerId.
-                case "CALLINFO_STRING.CIS_CONNECTEDIDNUMBER": { result = _TapiObject.ConnectedId; result = _TapiObject.CallerId; break;}
+                case "CALLINFO_STRING.CIS_CONNECTEDIDNUMBER": { result = _TapiObject.ConnectedId; break;}
 			}
 			return result;
 		}//

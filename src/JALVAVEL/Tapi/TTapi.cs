@@ -108,19 +108,15 @@ namespace JALVAVEL.Tapi
         }//
 
         public event EventHandler<LineInfoChangeEventArgs> TapiLineStateChangedEvent;
-        /// <summary>
-        /// The events are raised without a null check. A TAPI event that arrives before the caller
-        /// subscribes throws inside the library callback.
-        /// </summary>
-        private void _OnLineStateChanged(object sender, LineInfoChangeEventArgs e) { TapiLineStateChangedEvent(sender, e); }
+        private void _OnLineStateChanged(object sender, LineInfoChangeEventArgs e) { if (TapiLineStateChangedEvent != null) TapiLineStateChangedEvent(sender, e); }
         public event EventHandler<NewCallEventArgs> TapiNewCallEvent;
-        private void _OnNewCall(object sender, NewCallEventArgs e) { TapiNewCallEvent(sender, e); }
+        private void _OnNewCall(object sender, NewCallEventArgs e) { if (TapiNewCallEvent != null) TapiNewCallEvent(sender, e); }
         public event EventHandler<RingEventArgs> TapiRingingEvent;
-        private void _OnRinging(object sender, RingEventArgs e) { TapiRingingEvent(sender, e); }
+        private void _OnRinging(object sender, RingEventArgs e) { if (TapiRingingEvent != null) TapiRingingEvent(sender, e); }
         public event EventHandler<CallInfoChangeEventArgs> TapiCallInfoChangedEvent;
-        private void _OnCallInfoChange(object sender, CallInfoChangeEventArgs e) { TapiCallInfoChangedEvent(sender, e); }
+        private void _OnCallInfoChange(object sender, CallInfoChangeEventArgs e) { if (TapiCallInfoChangedEvent != null) TapiCallInfoChangedEvent(sender, e); }
         public event EventHandler<CallStateEventArgs> TapiCallStateChangedEvent;
-        private void _OnCallStateChange(object sender, CallStateEventArgs e) { TapiCallStateChangedEvent(sender, e); }
+        private void _OnCallStateChange(object sender, CallStateEventArgs e) { if (TapiCallStateChangedEvent != null) TapiCallStateChangedEvent(sender, e); }
 
         #endregion
 
