@@ -11,6 +11,8 @@ namespace JALVAVEL.Tests
         public void Job9_KeepAndFilterCalls()
         {
             TTapi tapi = TTapiTests.StartOpen();
+            TCalls dialing = null;
+            tapi.TapiCallStateChangedEvent += (sender, e) => { if (e.CallState == CallState.Dialing && dialing == null) dialing = TTapiTests.Address(tapi, "101").Calls.OutgoingCalls; };
             TCall ringing = tapi.CreatePhoneCall(TTapiTests.Address(tapi, "101"), "201");
             TCall proceeding = tapi.CreatePhoneCall(TTapiTests.Address(tapi, "102"), "999");
             TCalls calls = new TCalls();
@@ -25,6 +27,7 @@ namespace JALVAVEL.Tests
             Assert.Same(ringing, calls.FindCall(new TCall(ringing)));
             Assert.Null(calls.FindCall(new TCall()));
 
+            Assert.Equal(new[] { ringing }, dialing);
             Assert.Equal(new[] { ringing }, calls.RingbackCalls);
             Assert.Equal(new[] { proceeding }, calls.ProceedingCalls);
             Assert.Equal(new[] { offered }, calls.IncomingCalls);

@@ -151,8 +151,8 @@ namespace JALVAVEL.Tapi
 		{
 			get
 			{
-                // Unlike the other members, there is no IsAssigned check here. An unassigned call
-                // throws NullReferenceException.
+                if (!IsAssigned)
+                    return false;
                 switch( _TapiObject.CallState )
 				{
 					case CallState.Offering: 
@@ -178,7 +178,8 @@ namespace JALVAVEL.Tapi
 		{
 			get
 			{
-				// Also unguarded against an unassigned call.
+				if( !IsAssigned )
+					return false;
 				switch( _TapiObject.CallState )
 				{
 					case CallState.Offering: 

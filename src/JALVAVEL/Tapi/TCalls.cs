@@ -116,8 +116,8 @@ namespace JALVAVEL.Tapi
             get
             {
                 TCalls calls = new TCalls();
-                // IsActive throws for an unassigned call, so such a call in the list breaks this
-                // filter, and LivingCalls the same way.
+                // An unassigned call is neither active nor alive, so it is left out here and in
+                // LivingCalls.
                 foreach (TCall o in this)
                     if (o.IsActive)
                         calls.Add(o);
@@ -176,7 +176,7 @@ namespace JALVAVEL.Tapi
         /// </summary>
         public TCalls IncomingCalls
         {
-            // "Incoming" and "Outgoing" are defined here purely by state: Offering and Accepted.
+            // "Incoming" and "Outgoing" are defined here purely by state: Offering and Dialing.
             // They are not based on the Direction field.
             get { return CallsWithState(CallState.Offering); }
         }
@@ -186,7 +186,7 @@ namespace JALVAVEL.Tapi
         /// </summary>
         public TCalls OutgoingCalls
         {
-            get { return CallsWithState(CallState.Accepted); }
+            get { return CallsWithState(CallState.Dialing); }
         }
 
         /// <summary>
