@@ -11,7 +11,7 @@ namespace JALVAVEL.Tapi
         #region classinternals
 
         /// <summary>
-        /// Not read or written in the shown code.
+        /// The registration token of this address. It is not used.
         /// </summary>
         private int m_nRegisteredToken;
 

@@ -218,11 +218,11 @@ namespace JALVAVEL.Tapi
 		/// <summary>
         /// Unattended transfer call to an other termination.
 		/// </summary>
-        public void BlindTransfer(string spSestAdress)
+        public void BlindTransfer(string spDestAddress)
 		{
             if(!IsAssigned) return;
             // The 0 is passed as the country code argument of the Atapi call.
-            _TapiObject.BlindTransfer(spSestAdress, 0);
+            _TapiObject.BlindTransfer(spDestAddress, 0);
 		}//
 
 		/// <summary>
