@@ -59,10 +59,9 @@ namespace fennodor
         /// <param name="p_sMessage">Inhalt der Nachricht.</param>
         public static void WriteLog(LogLevels logLevel, string p_sMessage)
         {
-            LogLevels eLog = (LogLevels)logLevel;
             // The enum comparison works on the underlying numbers, so ALL (0) lets every level
             // through.
-            if (eLog >= Logger.LOG_LEVEL)
+            if (logLevel >= Logger.LOG_LEVEL)
             {
                 // Every failure, including path resolution and directory creation, is swallowed
                 // here. Logging never throws to the caller, and a failed write is lost without

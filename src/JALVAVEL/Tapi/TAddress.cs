@@ -131,7 +131,7 @@ namespace JALVAVEL.Tapi
         public bool QueryMediaType(MediaModes mediaType)
         {
             if (IsAvailable)
-                try { return ((_TapiObject.Line.Capabilities.MediaModes) & mediaType) != 0; }
+                try { return (_TapiObject.Line.Capabilities.MediaModes & mediaType) != 0; }
                 catch { }
             return false;
         }//

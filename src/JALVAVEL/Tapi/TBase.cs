@@ -191,8 +191,7 @@ namespace JALVAVEL.Tapi
 		public override string ToString()
 		{
             if (!IsAssigned) return base.ToString();
-            T obj = _TapiObject;
-		    return obj.ToString();
+		    return _TapiObject.ToString();
 		}//
 		#endregion
 	}//public class TBase<T> where T : class

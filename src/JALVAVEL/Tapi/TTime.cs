@@ -79,17 +79,17 @@ namespace JALVAVEL.Tapi
                 // and grows from now while the call is running. Example: start 10:00:00 and end
                 // 10:02:30 give 00:02:30.
                 if (!StartTime.HasValue)
-                    return new TimeSpan(0);
+                    return TimeSpan.Zero;
                 if (EndTime.HasValue)
                 {
                     if (EndTime.Value > StartTime.Value)
                         return EndTime.Value - StartTime.Value;
-                    return new TimeSpan(0);
+                    return TimeSpan.Zero;
                 }
                 DateTime now = DateTime.Now;
                 if (now > StartTime.Value)
                     return now - StartTime.Value;
-                return new TimeSpan(0);
+                return TimeSpan.Zero;
             }
         }//Duration
     }//public class TTime
